@@ -109,8 +109,9 @@ public static class Scene
     /// </summary>
     public static void Command(string line)
     {
-        string[] words = line.Trim().Split(' ');
-        string rest = line.Trim().Length > words[0].Length ? line.Trim().Substring(words[0].Length + 1) : "";
+        line = line.TrimStart();
+        string[] words = line.Split(' ');
+        string rest = line.Length > words[0].Length ? line.Substring(words[0].Length + 1) : "";
         switch (words[0])
         {
             case "type":
