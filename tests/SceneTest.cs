@@ -105,12 +105,19 @@ public sealed class Server : IDisposable
         };
         start.Environment["PORT"] = port.ToString();
         process = Process.Start(start);
-        string line;
-        while ((line = process.StandardOutput.ReadLine()) != null && !line.Contains("listening"))
+        ManualResetEventSlim listening = new ManualResetEventSlim();
+        new Thread(() =>
         {
-        }
-        process.OutputDataReceived += (sender, e) => { lock (Log) Log.Add(e.Data); };
-        process.BeginOutputReadLine();
+            string line;
+            while ((line = process.StandardOutput.ReadLine()) != null)
+            {
+                lock (Log)
+                    Log.Add(line);
+                if (line.Contains("listening"))
+                    listening.Set();
+            }
+        }) { IsBackground = true }.Start();
+        Assert.True(listening.Wait(10000), "the server stand-in did not start");
     }
 
     public bool Got(string request)
