@@ -97,6 +97,7 @@ public static class Scene
             }
         }
         Engine.Load();
+        Engine.Frame();
     }
 
     public static T Find<T>() => Engine.Objects.Select(o => o.GetComponent<T>()).First(c => c != null);

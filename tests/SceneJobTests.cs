@@ -10,7 +10,6 @@ public class SceneJobTests : SceneTest
     public SceneJobTests()
     {
         Scene.Build();
-        Frames();
     }
 
     [Fact]
@@ -61,31 +60,18 @@ public class SceneJobTests : SceneTest
     [Fact]
     public void ArrowsAndTabMoveTheFocusAndAnEdgeKeepsIt()
     {
-        Run("select 05");
-        Frames();
-        foreach ((string key, string cell) in new[] { ("UpArrow", "05"), ("DownArrow", "15"), ("Tab", "16"), ("LeftArrow", "15"), ("RightArrow", "16") })
+        foreach ((string from, string key, string to) in new[]
         {
+            ("05", "UpArrow", "05"), ("05", "DownArrow", "15"), ("15", "Tab", "16"), ("16", "LeftArrow", "15"), ("15", "RightArrow", "16"),
+            ("Column3", "RightArrow", "Column4"), ("Column4", "LeftArrow", "Column3"), ("Row0", "UpArrow", "Row0"), ("Row0", "DownArrow", "Row1"),
+        })
+        {
+            Run("select " + from);
+            Frames();
             Run("key " + key);
             Frames(2);
-            Assert.True(Focused(cell), key + " should focus " + cell);
+            Assert.True(Focused(to), key + " from " + from + " should focus " + to);
         }
-
-        Run("select Column3");
-        Frames();
-        Run("key RightArrow");
-        Frames(2);
-        Assert.True(Focused("Column4"));
-        Run("key LeftArrow");
-        Frames(2);
-        Assert.True(Focused("Column3"));
-        Run("select Row0");
-        Frames();
-        Run("key UpArrow");
-        Frames(2);
-        Assert.True(Focused("Row0"));
-        Run("key DownArrow");
-        Frames(2);
-        Assert.True(Focused("Row1"));
     }
 
     [Fact]

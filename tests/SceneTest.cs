@@ -120,10 +120,10 @@ public sealed class Server : IDisposable
         Assert.True(listening.Wait(10000), "the server stand-in did not start");
     }
 
-    public bool Got(string request)
+    public int Count(string request)
     {
         lock (Log)
-            return Log.Contains(request);
+            return Log.Count(line => line == request);
     }
 
     public void Dispose()

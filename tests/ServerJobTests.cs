@@ -58,7 +58,6 @@ public class ServerJobTests : SceneTest
     {
         SignIn();
         Scene.Build();
-        Frames();
         Assert.True(Object("PlayScreen").activeSelf);
 
         Run("type TicketToCancel TK00000003", "click NetworkManager.CancelTicket");
@@ -231,9 +230,14 @@ public class ServerJobTests : SceneTest
         DataManager.Instance.FolderName = "shop";
         DataManager.Instance.PrinterName = "Counter";
         Run("click NetworkManager.OnLogout");
-        Until(() => server.Got("GET /api/auth/retailerLogout/R1"));
+        Until(() => server.Count("GET /api/auth/retailerLogout/R1") == 1);
         Assert.True(Object("LoginScreen").activeSelf);
         Assert.Equal(("", "", 0, "shop", "Counter"), (DataManager.Instance.token, DataManager.Instance.id, PlayerPrefs.GetInt("isLogin"), DataManager.Instance.FolderName, DataManager.Instance.PrinterName));
+
+        SignIn();
+        Engine.Quit();
+        Until(() => server.Count("GET /api/auth/retailerLogout/R1") == 2);
+        Assert.Equal(0, PlayerPrefs.GetInt("isLogin"));
     }
 
     [Fact]
