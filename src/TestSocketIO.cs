@@ -2,7 +2,6 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Text.Json;
-using System.Threading.Tasks;
 using SocketIOClient;
 using UnityEngine;
 
@@ -35,7 +34,8 @@ public class TestSocketIO : MonoBehaviour
             string text = response.GetValue<string>();
             callbacks.Enqueue(() => NetworkManager.Instance.RemoveBetResponse(text));
         });
-        socket.ConnectAsync().ContinueWith(task => callbacks.Enqueue(OnDisconnected), TaskContinuationOptions.OnlyOnFaulted);
+        // A refused connection is retried, each failure reported through OnReconnectError.
+        socket.ConnectAsync();
     }
 
     public void SendData(string eventName, JSONObject data)

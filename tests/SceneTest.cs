@@ -81,6 +81,7 @@ public abstract class SceneTest : IDisposable
     {
         Engine.Quit();
         Frames();
+        Directory.Delete(folder, true);
     }
 }
 
