@@ -157,10 +157,14 @@ namespace UnityEngine
         static List<Component> Components(bool activeOnly) =>
             Objects.Where(o => !activeOnly || o.activeSelf).SelectMany(o => o.components).ToList();
 
+        static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
+
         static void Send(Component component, string message)
         {
-            MethodInfo method = component.GetType().GetMethod(message,
-                BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+            (Type, string) key = (component.GetType(), message);
+            if (!messages.TryGetValue(key, out MethodInfo method))
+                messages[key] = method = key.Item1.GetMethod(message,
+                    BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
             try
             {
                 method?.Invoke(component, null);
