@@ -30,6 +30,7 @@ public class ScreenShotHandler : MonoBehaviour
             renderResult.ReadPixels(rect, 0, 0);
             byte[] byteArray = renderResult.EncodeToPNG();
             System.IO.File.WriteAllBytes(Application.dataPath + "/CameraSS.png", byteArray);
+            Destroy(renderResult);
             RenderTexture.ReleaseTemporary(renderTexture);
             // The camera draws to the screen again.
             myCamera.targetTexture = null;
@@ -39,6 +40,8 @@ public class ScreenShotHandler : MonoBehaviour
     public void TakeScreenShot(int width, int height)
     {
         // The capture happens on the next OnPostRender.
+        // A request still waiting for that render gives its texture back before this one replaces it.
+        if (takeSS) RenderTexture.ReleaseTemporary(myCamera.targetTexture);
         myCamera.targetTexture = RenderTexture.GetTemporary(width, height, 16);
         takeSS = true;
     }

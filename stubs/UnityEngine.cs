@@ -18,6 +18,8 @@ namespace UnityEngine
         public virtual string name { get; set; }
 
         public static void DontDestroyOnLoad(Object target) { }
+
+        public static void Destroy(Object obj) { }
     }
 
     public class Component : Object
@@ -323,7 +325,7 @@ namespace UnityEngine
         public static void ReleaseTemporary(RenderTexture temp) { }
     }
 
-    public class Texture2D
+    public class Texture2D : Object
     {
         public readonly int width, height;
 
