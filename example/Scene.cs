@@ -22,13 +22,6 @@ public static class Scene
 
     public static void Build()
     {
-        // The date code of NetworkManager needs day-first dates with '-' separators, as on the retailer machines.
-        CultureInfo culture = (CultureInfo)CultureInfo.InvariantCulture.Clone();
-        culture.DateTimeFormat.ShortDatePattern = "dd-MM-yyyy";
-        culture.DateTimeFormat.DateSeparator = "-";
-        culture.DateTimeFormat.LongTimePattern = "HH:mm:ss";
-        CultureInfo.CurrentCulture = CultureInfo.DefaultThreadCurrentCulture = culture;
-
         Engine.Reset();
         foreach (Type script in scripts)
         {

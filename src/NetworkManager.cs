@@ -6,6 +6,7 @@ using System.IO;
 using TMPro;
 using System;
 using System.Text;
+using System.Globalization;
 
 /// <summary>
 /// Shape of stored session values.
@@ -153,8 +154,8 @@ public class NetworkManager : MonoBehaviour
                 JSONObject json = new JSONObject(www.downloadHandler.text);
 
                 // The error text comes from the response body as JSON, so quotes are included. A
-                // network failure with an empty body leaves no error field to read.
-                ErrorField.text = json.GetField("error").ToString();
+                // network failure with an empty body shows the request's own error instead.
+                ErrorField.text = json.GetField("error")?.ToString() ?? www.error;
             }
             else
             {
@@ -196,18 +197,16 @@ public class NetworkManager : MonoBehaviour
         ComplaintError.text = "";
         string ddmmyydate = int.Parse(ResultDate.text) + "-" + int.Parse(ResultMonth.text) + "-" + int.Parse(ResultYear.text);
 
-        // The day-month-year string is parsed with the current culture, so its order must match
-        // that culture's date pattern.
-        DateTime startd = DateTime.Parse(ddmmyydate);
+        // The day-month-year string is parsed in that order whatever the machine's culture.
+        DateTime startd = DateTime.ParseExact(ddmmyydate, "d-M-yyyy", CultureInfo.InvariantCulture);
         Debug.Log(startd.ToString());
 
 
-        // The date parts come from splitting DateTime.ToString on space and then '-'. This works
-        // only where the current culture prints the date day-first with '-' separators, for
-        // example "05-03-2024 10:00:00" giving day 5, month 3, year 2024.
-        int ddd = int.Parse(startd.AddDays(1).ToString().Split(' ')[0].Split('-')[0]);
-        int mmm = int.Parse(startd.AddDays(1).ToString().Split(' ')[0].Split('-')[1]);
-        int yyy = int.Parse(startd.AddDays(1).ToString().Split(' ')[0].Split('-')[2]);
+        // The date parts come from splitting the day-first date text on '-', for example
+        // "5-3-2024" giving day 5, month 3, year 2024.
+        int ddd = int.Parse(startd.AddDays(1).ToString("d-M-yyyy", CultureInfo.InvariantCulture).Split(' ')[0].Split('-')[0]);
+        int mmm = int.Parse(startd.AddDays(1).ToString("d-M-yyyy", CultureInfo.InvariantCulture).Split(' ')[0].Split('-')[1]);
+        int yyy = int.Parse(startd.AddDays(1).ToString("d-M-yyyy", CultureInfo.InvariantCulture).Split(' ')[0].Split('-')[2]);
         // The days7 request is keyed by the day after the chosen date. For a chosen date of
         // 31-12-2023 it asks for 2024-1-1.
         Debug.Log(TestSocketIO.myIp + "/api/retailers/days7/" + yyy + "-" + mmm + "-" + ddd);
@@ -221,7 +220,7 @@ public class NetworkManager : MonoBehaviour
             {
                 JSONObject json = new JSONObject(www.downloadHandler.text);
 
-                ResultText.text = json.GetField("error").ToString();
+                ResultText.text = json.GetField("error")?.ToString() ?? www.error;
                 LoadingResult.SetActive(false);
             }
             else
@@ -229,11 +228,15 @@ public class NetworkManager : MonoBehaviour
                 Debug.Log(www.downloadHandler.text);
 
                 JSONObject json = new JSONObject(www.downloadHandler.text);
-                // The loading indicator is turned off here only on error. On success it is left
-                // for ShowResultValue to handle.
+                // On success the loading indicator is left for ShowResultValue to handle.
                 if ((bool)json.GetField("success"))
                 {
                     GameManager.Instance.ShowResultValue(json);
+                }
+                else
+                {
+                    ResultText.text = "Unable to Fetch Data";
+                    LoadingResult.SetActive(false);
                 }
             }
         }
@@ -248,11 +251,10 @@ public class NetworkManager : MonoBehaviour
 
     IEnumerator OnPressResult()
     { LoadingResult.SetActive(true);
-        // Pre-fills the date fields with today's date, using the same culture-dependent split as
-        // below.
-        ResultMonth.text = int.Parse(System.DateTime.Now.ToString().Split(' ')[0].Split('-')[1]).ToString();
-        ResultDate.text = int.Parse(System.DateTime.Now.ToString().Split(' ')[0].Split('-')[0]).ToString();
-        ResultYear.text = int.Parse(System.DateTime.Now.ToString().Split(' ')[0].Split('-')[2]).ToString();
+        // Pre-fills the date fields with today's date, using the same day-first split as below.
+        ResultMonth.text = int.Parse(System.DateTime.Now.ToString("d-M-yyyy", CultureInfo.InvariantCulture).Split(' ')[0].Split('-')[1]).ToString();
+        ResultDate.text = int.Parse(System.DateTime.Now.ToString("d-M-yyyy", CultureInfo.InvariantCulture).Split(' ')[0].Split('-')[0]).ToString();
+        ResultYear.text = int.Parse(System.DateTime.Now.ToString("d-M-yyyy", CultureInfo.InvariantCulture).Split(' ')[0].Split('-')[2]).ToString();
         ResultText.text = "";
         ErrorField.text = "";
         ResultText.text = "";
@@ -264,9 +266,9 @@ public class NetworkManager : MonoBehaviour
 
        // Each part calls DateTime.Now separately. Near midnight the three parts can come from
        // different days.
-       int ddd= int.Parse(System.DateTime.Now.AddDays(1).ToString().Split(' ')[0].Split('-')[0]);
-        int mmm = int.Parse(System.DateTime.Now.AddDays(1).ToString().Split(' ')[0].Split('-')[1]);
-        int yyy = int.Parse(System.DateTime.Now.AddDays(1).ToString().Split(' ')[0].Split('-')[2]);
+       int ddd= int.Parse(System.DateTime.Now.AddDays(1).ToString("d-M-yyyy", CultureInfo.InvariantCulture).Split(' ')[0].Split('-')[0]);
+        int mmm = int.Parse(System.DateTime.Now.AddDays(1).ToString("d-M-yyyy", CultureInfo.InvariantCulture).Split(' ')[0].Split('-')[1]);
+        int yyy = int.Parse(System.DateTime.Now.AddDays(1).ToString("d-M-yyyy", CultureInfo.InvariantCulture).Split(' ')[0].Split('-')[2]);
         Debug.Log(TestSocketIO.myIp + "/api/retailers/days7/" + yyy + "-" + mmm + "-" + ddd );
         using (UnityWebRequest www = UnityWebRequest.Get(TestSocketIO.myIp + "/api/retailers/days7/"+yyy+"-"+mmm+"-"+ddd))
         {
@@ -278,7 +280,7 @@ public class NetworkManager : MonoBehaviour
             {
                 JSONObject json = new JSONObject(www.downloadHandler.text);
 
-                ResultText.text = json.GetField("error").ToString();
+                ResultText.text = json.GetField("error")?.ToString() ?? www.error;
                 LoadingResult.SetActive(false);
             }
             else
@@ -289,6 +291,11 @@ public class NetworkManager : MonoBehaviour
                 if ((bool)json.GetField("success"))
                 {
                     GameManager.Instance.ShowResultValue(json);
+                }
+                else
+                {
+                    ResultText.text = "Unable to Fetch Data";
+                    LoadingResult.SetActive(false);
                 }
             }
         }
@@ -412,16 +419,16 @@ public class NetworkManager : MonoBehaviour
     }
     IEnumerator OnPressAccount()
     {
-        int startdate = int.Parse(System.DateTime.Now.ToString().Split(' ')[0].Split('-')[0]); ;
-        int startmonth = int.Parse(System.DateTime.Now.ToString().Split(' ')[0].Split('-')[1]);
-        int startyear = int.Parse(System.DateTime.Now.ToString().Split(' ')[0].Split('-')[2]);
+        int startdate = int.Parse(System.DateTime.Now.ToString("d-M-yyyy", CultureInfo.InvariantCulture).Split(' ')[0].Split('-')[0]); ;
+        int startmonth = int.Parse(System.DateTime.Now.ToString("d-M-yyyy", CultureInfo.InvariantCulture).Split(' ')[0].Split('-')[1]);
+        int startyear = int.Parse(System.DateTime.Now.ToString("d-M-yyyy", CultureInfo.InvariantCulture).Split(' ')[0].Split('-')[2]);
 
         // Today is rebuilt from its parts so that AddDays(1) gives tomorrow as the exclusive end
         // of the range. Today 28-02-2023 yields dateEnd 2023-3-1.
-        DateTime startd = DateTime.Parse(startdate + "-" + startmonth + "-" + startyear);
-        int dd = int.Parse(startd.AddDays(1).ToString().Split(' ')[0].Split('-')[0]);
-        int mm = int.Parse(startd.AddDays(1).ToString().Split(' ')[0].Split('-')[1]);
-        int yy = int.Parse(startd.AddDays(1).ToString().Split(' ')[0].Split('-')[2]);
+        DateTime startd = DateTime.ParseExact(startdate + "-" + startmonth + "-" + startyear, "d-M-yyyy", CultureInfo.InvariantCulture);
+        int dd = int.Parse(startd.AddDays(1).ToString("d-M-yyyy", CultureInfo.InvariantCulture).Split(' ')[0].Split('-')[0]);
+        int mm = int.Parse(startd.AddDays(1).ToString("d-M-yyyy", CultureInfo.InvariantCulture).Split(' ')[0].Split('-')[1]);
+        int yy = int.Parse(startd.AddDays(1).ToString("d-M-yyyy", CultureInfo.InvariantCulture).Split(' ')[0].Split('-')[2]);
         Debug.Log(TestSocketIO.myIp + "/api/retailers/betHistoryReports?dateStart=" + startyear + "-" + startmonth + "-" + startdate + "&dateEnd=" + yy + "-" + mm + "-" + dd);
         using (UnityWebRequest www = UnityWebRequest.Get(TestSocketIO.myIp + "/api/retailers/betHistoryReports?dateStart=" + startyear + "-" + startmonth + "-" + startdate + "&dateEnd=" + yy + "-" + mm + "-" + dd))
         {
@@ -483,10 +490,10 @@ public class NetworkManager : MonoBehaviour
         int EndMonthData = int.Parse(EndMonth.text.ToString());
         int EndYearData = int.Parse(EndDate.text.ToString());
 
-        DateTime endd = DateTime.Parse(EndYearData + "-" + EndMonthData + "-" + EndDateData);
-        int enddd = int.Parse(endd.AddDays(1).ToString().Split(' ')[0].Split('-')[0]);
-        int endmm = int.Parse(endd.AddDays(1).ToString().Split(' ')[0].Split('-')[1]);
-        int endyy = int.Parse(endd.AddDays(1).ToString().Split(' ')[0].Split('-')[2]);
+        DateTime endd = DateTime.ParseExact(EndYearData + "-" + EndMonthData + "-" + EndDateData, "d-M-yyyy", CultureInfo.InvariantCulture);
+        int enddd = int.Parse(endd.AddDays(1).ToString("d-M-yyyy", CultureInfo.InvariantCulture).Split(' ')[0].Split('-')[0]);
+        int endmm = int.Parse(endd.AddDays(1).ToString("d-M-yyyy", CultureInfo.InvariantCulture).Split(' ')[0].Split('-')[1]);
+        int endyy = int.Parse(endd.AddDays(1).ToString("d-M-yyyy", CultureInfo.InvariantCulture).Split(' ')[0].Split('-')[2]);
 
 
 
@@ -496,8 +503,8 @@ public class NetworkManager : MonoBehaviour
         int StartMonthData = int.Parse(StartMonth.text.ToString());
         int StartYearData = int.Parse(StartYear.text.ToString());
 
-        Debug.Log(TestSocketIO.myIp + "/api/retailers/betHistoryReports?dateStart=" + StartYearData + "-" + StartMonthData + "-" + StartDateData + "&dateEnd=" + endyy + "-" + endmm + "-" + (enddd + 1));
-        using (UnityWebRequest www = UnityWebRequest.Get(TestSocketIO.myIp + "/api/retailers/betHistoryReports?dateStart=" + StartYearData + "-" + StartMonthData + "-" + StartDateData + "&dateEnd=" + endyy + "-" + endmm + "-" + (enddd + 1)))
+        Debug.Log(TestSocketIO.myIp + "/api/retailers/betHistoryReports?dateStart=" + StartYearData + "-" + StartMonthData + "-" + StartDateData + "&dateEnd=" + endyy + "-" + endmm + "-" + enddd);
+        using (UnityWebRequest www = UnityWebRequest.Get(TestSocketIO.myIp + "/api/retailers/betHistoryReports?dateStart=" + StartYearData + "-" + StartMonthData + "-" + StartDateData + "&dateEnd=" + endyy + "-" + endmm + "-" + enddd))
         {
             www.SetRequestHeader("Authorization", "Bearer " + DataManager.Instance.token);
 
@@ -562,7 +569,7 @@ public class NetworkManager : MonoBehaviour
                 if (www.isNetworkError || www.isHttpError)
                 {
                     JSONObject json = new JSONObject(www.downloadHandler.text);
-                    output.text = json.GetField("error").ToString();
+                    output.text = json.GetField("error")?.ToString() ?? www.error;
                 }
                 else
                 {
@@ -668,7 +675,7 @@ public class NetworkManager : MonoBehaviour
                 {
                     JSONObject json = new JSONObject(www.downloadHandler.text);
 
-                    ErrorChangePasswords.text = json.GetField("error").ToString();
+                    ErrorChangePasswords.text = json.GetField("error")?.ToString() ?? www.error;
                 }
                 else
                 {
@@ -742,7 +749,7 @@ public class NetworkManager : MonoBehaviour
             if (www.isNetworkError || www.isHttpError)
             {
                 JSONObject json = new JSONObject(www.downloadHandler.text);
-                ComplaintError.text = json.GetField("error").ToString();
+                ComplaintError.text = json.GetField("error")?.ToString() ?? www.error;
             }
             else
             {
@@ -837,7 +844,7 @@ public class NetworkManager : MonoBehaviour
             {
                 JSONObject json = new JSONObject(www.downloadHandler.text);
 
-                ErrorField.text = json.GetField("error").ToString();
+                ErrorField.text = json.GetField("error")?.ToString() ?? www.error;
             }
             else
             {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -27,6 +28,8 @@ public abstract class SceneTest : IDisposable
         Environment.SetEnvironmentVariable("LOTTERY_PREFS", Path.Combine(folder, "prefs"));
         Environment.SetEnvironmentVariable("LOTTERY_DATA", Path.Combine(folder, "data"));
         Environment.SetEnvironmentVariable("LOTTERY_SPOOL", Path.Combine(folder, "spool"));
+        // Dates print with slashes and month first here, so the date code must not rest on the machine's culture.
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         // No server listens on a port just freed, unless a test starts one there.
         TestSocketIO.myIp = "http://127.0.0.1:" + FreePort();
     }

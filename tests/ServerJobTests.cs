@@ -51,6 +51,11 @@ public class ServerJobTests : SceneTest
         Until(() => Text("ErrorField") != "");
         Assert.Equal("\"Invalid user name or password\"", Text("ErrorField"));
         Assert.True(Object("LoginScreen").activeSelf);
+
+        server.Dispose();
+        Run("click NetworkManager.OnLogin");
+        Until(() => Text("ErrorField") != "");
+        Assert.Contains("refused", Text("ErrorField"));
     }
 
     [Fact]
@@ -87,6 +92,11 @@ public class ServerJobTests : SceneTest
         Until(() => Text("ResultValueStore") != "A10N/A");
         Assert.Equal("A1078", Text("ResultValueStore"));
         Assert.Equal((today.Day.ToString(), today.Month.ToString(), today.Year.ToString()), (Text("ResultDate"), Text("ResultMonth"), Text("ResultYear")));
+        Assert.False(Object("LoadingResult").activeSelf);
+
+        server.Dispose();
+        Run("click NetworkManager.ShowResult");
+        Until(() => Text("ResultText") != "");
         Assert.False(Object("LoadingResult").activeSelf);
     }
 
@@ -162,7 +172,7 @@ public class ServerJobTests : SceneTest
         Run("type StartDate " + start.Day, "type StartMonth " + start.Month, "type StartYear " + start.Year,
             "type EndDate " + start.Day, "type EndMonth " + start.Month, "type EndYear " + start.Year, "click NetworkManager.ShowBetHistbyDate");
         Until(() => Object("PrintButton").activeSelf);
-        Assert.Contains("tickets: 3", Text("AccountText"));
+        Assert.Contains("tickets: 2", Text("AccountText"));
     }
 
     [Fact]
