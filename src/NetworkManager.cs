@@ -68,6 +68,8 @@ public class NetworkManager : MonoBehaviour
     public Text ErrorChangePasswords;
 
     string ComplaintText;
+    // Dates are read and written in this order whatever the machine's culture.
+    const string DayFirst = "d-M-yyyy";
     public InputField Description;
     public Text ComplaintError;
 
@@ -197,16 +199,15 @@ public class NetworkManager : MonoBehaviour
         ComplaintError.text = "";
         string ddmmyydate = int.Parse(ResultDate.text) + "-" + int.Parse(ResultMonth.text) + "-" + int.Parse(ResultYear.text);
 
-        // The day-month-year string is parsed in that order whatever the machine's culture.
-        DateTime startd = DateTime.ParseExact(ddmmyydate, "d-M-yyyy", CultureInfo.InvariantCulture);
+        DateTime startd = DateTime.ParseExact(ddmmyydate, DayFirst, CultureInfo.InvariantCulture);
         Debug.Log(startd.ToString());
 
 
-        // The date parts come from splitting the day-first date text on '-', for example
+        // The date parts come from splitting the DayFirst text on '-', for example
         // "5-3-2024" giving day 5, month 3, year 2024.
-        int ddd = int.Parse(startd.AddDays(1).ToString("d-M-yyyy", CultureInfo.InvariantCulture).Split(' ')[0].Split('-')[0]);
-        int mmm = int.Parse(startd.AddDays(1).ToString("d-M-yyyy", CultureInfo.InvariantCulture).Split(' ')[0].Split('-')[1]);
-        int yyy = int.Parse(startd.AddDays(1).ToString("d-M-yyyy", CultureInfo.InvariantCulture).Split(' ')[0].Split('-')[2]);
+        int ddd = int.Parse(startd.AddDays(1).ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[0]);
+        int mmm = int.Parse(startd.AddDays(1).ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[1]);
+        int yyy = int.Parse(startd.AddDays(1).ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[2]);
         // The days7 request is keyed by the day after the chosen date. For a chosen date of
         // 31-12-2023 it asks for 2024-1-1.
         Debug.Log(TestSocketIO.myIp + "/api/retailers/days7/" + yyy + "-" + mmm + "-" + ddd);
@@ -252,9 +253,9 @@ public class NetworkManager : MonoBehaviour
     IEnumerator OnPressResult()
     { LoadingResult.SetActive(true);
         // Pre-fills the date fields with today's date, using the same day-first split as below.
-        ResultMonth.text = int.Parse(System.DateTime.Now.ToString("d-M-yyyy", CultureInfo.InvariantCulture).Split(' ')[0].Split('-')[1]).ToString();
-        ResultDate.text = int.Parse(System.DateTime.Now.ToString("d-M-yyyy", CultureInfo.InvariantCulture).Split(' ')[0].Split('-')[0]).ToString();
-        ResultYear.text = int.Parse(System.DateTime.Now.ToString("d-M-yyyy", CultureInfo.InvariantCulture).Split(' ')[0].Split('-')[2]).ToString();
+        ResultMonth.text = int.Parse(System.DateTime.Now.ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[1]).ToString();
+        ResultDate.text = int.Parse(System.DateTime.Now.ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[0]).ToString();
+        ResultYear.text = int.Parse(System.DateTime.Now.ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[2]).ToString();
         ResultText.text = "";
         ErrorField.text = "";
         ResultText.text = "";
@@ -266,9 +267,9 @@ public class NetworkManager : MonoBehaviour
 
        // Each part calls DateTime.Now separately. Near midnight the three parts can come from
        // different days.
-       int ddd= int.Parse(System.DateTime.Now.AddDays(1).ToString("d-M-yyyy", CultureInfo.InvariantCulture).Split(' ')[0].Split('-')[0]);
-        int mmm = int.Parse(System.DateTime.Now.AddDays(1).ToString("d-M-yyyy", CultureInfo.InvariantCulture).Split(' ')[0].Split('-')[1]);
-        int yyy = int.Parse(System.DateTime.Now.AddDays(1).ToString("d-M-yyyy", CultureInfo.InvariantCulture).Split(' ')[0].Split('-')[2]);
+       int ddd= int.Parse(System.DateTime.Now.AddDays(1).ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[0]);
+        int mmm = int.Parse(System.DateTime.Now.AddDays(1).ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[1]);
+        int yyy = int.Parse(System.DateTime.Now.AddDays(1).ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[2]);
         Debug.Log(TestSocketIO.myIp + "/api/retailers/days7/" + yyy + "-" + mmm + "-" + ddd );
         using (UnityWebRequest www = UnityWebRequest.Get(TestSocketIO.myIp + "/api/retailers/days7/"+yyy+"-"+mmm+"-"+ddd))
         {
@@ -419,16 +420,16 @@ public class NetworkManager : MonoBehaviour
     }
     IEnumerator OnPressAccount()
     {
-        int startdate = int.Parse(System.DateTime.Now.ToString("d-M-yyyy", CultureInfo.InvariantCulture).Split(' ')[0].Split('-')[0]); ;
-        int startmonth = int.Parse(System.DateTime.Now.ToString("d-M-yyyy", CultureInfo.InvariantCulture).Split(' ')[0].Split('-')[1]);
-        int startyear = int.Parse(System.DateTime.Now.ToString("d-M-yyyy", CultureInfo.InvariantCulture).Split(' ')[0].Split('-')[2]);
+        int startdate = int.Parse(System.DateTime.Now.ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[0]); ;
+        int startmonth = int.Parse(System.DateTime.Now.ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[1]);
+        int startyear = int.Parse(System.DateTime.Now.ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[2]);
 
         // Today is rebuilt from its parts so that AddDays(1) gives tomorrow as the exclusive end
         // of the range. Today 28-02-2023 yields dateEnd 2023-3-1.
-        DateTime startd = DateTime.ParseExact(startdate + "-" + startmonth + "-" + startyear, "d-M-yyyy", CultureInfo.InvariantCulture);
-        int dd = int.Parse(startd.AddDays(1).ToString("d-M-yyyy", CultureInfo.InvariantCulture).Split(' ')[0].Split('-')[0]);
-        int mm = int.Parse(startd.AddDays(1).ToString("d-M-yyyy", CultureInfo.InvariantCulture).Split(' ')[0].Split('-')[1]);
-        int yy = int.Parse(startd.AddDays(1).ToString("d-M-yyyy", CultureInfo.InvariantCulture).Split(' ')[0].Split('-')[2]);
+        DateTime startd = DateTime.ParseExact(startdate + "-" + startmonth + "-" + startyear, DayFirst, CultureInfo.InvariantCulture);
+        int dd = int.Parse(startd.AddDays(1).ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[0]);
+        int mm = int.Parse(startd.AddDays(1).ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[1]);
+        int yy = int.Parse(startd.AddDays(1).ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[2]);
         Debug.Log(TestSocketIO.myIp + "/api/retailers/betHistoryReports?dateStart=" + startyear + "-" + startmonth + "-" + startdate + "&dateEnd=" + yy + "-" + mm + "-" + dd);
         using (UnityWebRequest www = UnityWebRequest.Get(TestSocketIO.myIp + "/api/retailers/betHistoryReports?dateStart=" + startyear + "-" + startmonth + "-" + startdate + "&dateEnd=" + yy + "-" + mm + "-" + dd))
         {
@@ -490,10 +491,10 @@ public class NetworkManager : MonoBehaviour
         int EndMonthData = int.Parse(EndMonth.text.ToString());
         int EndYearData = int.Parse(EndDate.text.ToString());
 
-        DateTime endd = DateTime.ParseExact(EndYearData + "-" + EndMonthData + "-" + EndDateData, "d-M-yyyy", CultureInfo.InvariantCulture);
-        int enddd = int.Parse(endd.AddDays(1).ToString("d-M-yyyy", CultureInfo.InvariantCulture).Split(' ')[0].Split('-')[0]);
-        int endmm = int.Parse(endd.AddDays(1).ToString("d-M-yyyy", CultureInfo.InvariantCulture).Split(' ')[0].Split('-')[1]);
-        int endyy = int.Parse(endd.AddDays(1).ToString("d-M-yyyy", CultureInfo.InvariantCulture).Split(' ')[0].Split('-')[2]);
+        DateTime endd = DateTime.ParseExact(EndYearData + "-" + EndMonthData + "-" + EndDateData, DayFirst, CultureInfo.InvariantCulture);
+        int enddd = int.Parse(endd.AddDays(1).ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[0]);
+        int endmm = int.Parse(endd.AddDays(1).ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[1]);
+        int endyy = int.Parse(endd.AddDays(1).ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[2]);
 
 
 
