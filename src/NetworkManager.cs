@@ -420,7 +420,7 @@ public class NetworkManager : MonoBehaviour
     }
     IEnumerator OnPressAccount()
     {
-        int startdate = int.Parse(System.DateTime.Now.ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[0]); ;
+        int startdate = int.Parse(System.DateTime.Now.ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[0]);
         int startmonth = int.Parse(System.DateTime.Now.ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[1]);
         int startyear = int.Parse(System.DateTime.Now.ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[2]);
 
@@ -487,11 +487,11 @@ public class NetworkManager : MonoBehaviour
        
         // int.Parse throws on empty or non-numeric field text, which stops this coroutine before
         // any request is sent.
-        int EndDateData = int.Parse(EndYear.text.ToString());
+        int EndYearData = int.Parse(EndYear.text.ToString());
         int EndMonthData = int.Parse(EndMonth.text.ToString());
-        int EndYearData = int.Parse(EndDate.text.ToString());
+        int EndDateData = int.Parse(EndDate.text.ToString());
 
-        DateTime endd = DateTime.ParseExact(EndYearData + "-" + EndMonthData + "-" + EndDateData, DayFirst, CultureInfo.InvariantCulture);
+        DateTime endd = DateTime.ParseExact(EndDateData + "-" + EndMonthData + "-" + EndYearData, DayFirst, CultureInfo.InvariantCulture);
         int enddd = int.Parse(endd.AddDays(1).ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[0]);
         int endmm = int.Parse(endd.AddDays(1).ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[1]);
         int endyy = int.Parse(endd.AddDays(1).ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[2]);
@@ -782,15 +782,15 @@ public class NetworkManager : MonoBehaviour
         {
             // The payload uses the URL-safe base64 alphabet. Mapping '-' and '_' back to '+' and
             // '/' lets Convert.FromBase64String accept it.
-            string decayload = parts[1].Replace('-', '+').Replace('_', '/');
+            string payload = parts[1].Replace('-', '+').Replace('_', '/');
             // Pads the length to a multiple of four. A 22-character payload gives 4 - 2 = 2, so
             // "==" is added. A 24-character payload gives 4, which means no padding is needed.
-            int lengthstring = 4 - decayload.Length % 4;
-            if (lengthstring < 4)
+            int padding = 4 - payload.Length % 4;
+            if (padding < 4)
             {
-                decayload += new string('=', lengthstring);
+                payload += new string('=', padding);
             }
-            byte[] decode = Convert.FromBase64String(decayload);
+            byte[] decode = Convert.FromBase64String(payload);
             // ASCII decoding assumes the claims are plain ASCII JSON; other characters would come
             // out garbled.
             string decodedstring = Encoding.ASCII.GetString(decode);
@@ -884,7 +884,7 @@ public class NetworkManager : MonoBehaviour
         net.text = "CONNECTED";
         InternetPanel.SetActive(false);
     }
-    float elapsetime = 0;
+    float failedChecks = 0;
     // Update is called once per frame
     void Update()
     {
@@ -906,8 +906,8 @@ public class NetworkManager : MonoBehaviour
         SW.Close();
     }
     /// <summary>
-    /// elapsetime counts consecutive failed checks, not seconds. The panel appears only after more
-    /// than 5000 failures in a row, and any success hides it and resets the count.
+    /// failedChecks counts consecutive failed checks. The panel appears only after more than 5000
+    /// failures in a row, and any success hides it and resets the count.
     /// </summary>
     IEnumerator TestInternet()
     {
@@ -915,9 +915,9 @@ public class NetworkManager : MonoBehaviour
         yield return internet;
         if (internet.error != null)
         {
-            elapsetime++;
-            WriteString(elapsetime.ToString());
-            if (elapsetime > 5000)
+            failedChecks++;
+            WriteString(failedChecks.ToString());
+            if (failedChecks > 5000)
             {
                 InternetPanel.SetActive(true);
             }
@@ -926,7 +926,7 @@ public class NetworkManager : MonoBehaviour
         {
             InternetPanel.SetActive(false);
 
-            elapsetime = 0;
+            failedChecks = 0;
         }
 
     }
