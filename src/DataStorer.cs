@@ -80,49 +80,49 @@ public class DataStorer : MonoBehaviour
                 // or spaces, makes int.Parse throw. Numbers outside the int range throw
                 // OverflowException. In both cases the series already written keep the new value
                 // and the later ones keep the old one.
-                if (thisInputField.text.ToString() == "")
+                if (thisInputField.text == "")
                 {
                     value[0] = 0;
                 }
                 else
                 {
-                    value[0] = int.Parse(thisInputField.text.ToString());
+                    value[0] = int.Parse(thisInputField.text);
                 }
             }
 
             if (GameManager.Instance.SeriesActive[3])
             {
-                if (thisInputField.text.ToString() == "")
+                if (thisInputField.text == "")
                 {
                     value[1] = 0;
                 }
                 else
                 {
-                    value[1] = int.Parse(thisInputField.text.ToString());
+                    value[1] = int.Parse(thisInputField.text);
                 }
             }
 
             if (GameManager.Instance.SeriesActive[5])
             {
-                if (thisInputField.text.ToString() == "")
+                if (thisInputField.text == "")
                 {
                     value[2] = 0;
                 }
                 else
                 {
-                    value[2] = int.Parse(thisInputField.text.ToString());
+                    value[2] = int.Parse(thisInputField.text);
                 }
             }
 
             if (GameManager.Instance.SeriesActive[6])
             {
-                if (thisInputField.text.ToString() == "")
+                if (thisInputField.text == "")
                 {
                     value[3] = 0;
                 }
                 else
                 {
-                    value[3] = int.Parse(thisInputField.text.ToString());
+                    value[3] = int.Parse(thisInputField.text);
                 }
             }
         }
@@ -132,49 +132,49 @@ public class DataStorer : MonoBehaviour
         {
             if (GameManager.Instance.SeriesActive[1])
             {
-                if (thisInputField.text.ToString() == "")
+                if (thisInputField.text == "")
                 {
                     value[4] = 0;
                 }
                 else
                 {
-                    value[4] = int.Parse(thisInputField.text.ToString());
+                    value[4] = int.Parse(thisInputField.text);
                 }
             }
 
             if (GameManager.Instance.SeriesActive[3])
             {
-                if (thisInputField.text.ToString() == "")
+                if (thisInputField.text == "")
                 {
                     value[5] = 0;
                 }
                 else
                 {
-                    value[5] = int.Parse(thisInputField.text.ToString());
+                    value[5] = int.Parse(thisInputField.text);
                 }
             }
 
             if (GameManager.Instance.SeriesActive[5])
             {
-                if (thisInputField.text.ToString() == "")
+                if (thisInputField.text == "")
                 {
                     value[6] = 0;
                 }
                 else
                 {
-                    value[6] = int.Parse(thisInputField.text.ToString());
+                    value[6] = int.Parse(thisInputField.text);
                 }
             }
 
             if (GameManager.Instance.SeriesActive[6])
             {
-                if (thisInputField.text.ToString() == "")
+                if (thisInputField.text == "")
                 {
                     value[7] = 0;
                 }
                 else
                 {
-                    value[7] = int.Parse(thisInputField.text.ToString());
+                    value[7] = int.Parse(thisInputField.text);
                 }
             }
         }
@@ -183,49 +183,49 @@ public class DataStorer : MonoBehaviour
         if (GameManager.Instance.isSeriesC) {
             if (GameManager.Instance.SeriesActive[1])
             {
-                if (thisInputField.text.ToString() == "")
+                if (thisInputField.text == "")
                 {
                     value[8] = 0;
                 }
                 else
                 {
-                    value[8] = int.Parse(thisInputField.text.ToString());
+                    value[8] = int.Parse(thisInputField.text);
                 }
             }
 
             if (GameManager.Instance.SeriesActive[3])
             {
-                if (thisInputField.text.ToString() == "")
+                if (thisInputField.text == "")
                 {
                     value[9] = 0;
                 }
                 else
                 {
-                    value[9] = int.Parse(thisInputField.text.ToString());
+                    value[9] = int.Parse(thisInputField.text);
                 }
             }
 
             if (GameManager.Instance.SeriesActive[5])
             {
-                if (thisInputField.text.ToString() == "")
+                if (thisInputField.text == "")
                 {
                     value[10] = 0;
                 }
                 else
                 {
-                    value[10] = int.Parse(thisInputField.text.ToString());
+                    value[10] = int.Parse(thisInputField.text);
                 }
             }
 
             if (GameManager.Instance.SeriesActive[6])
             {
-                if (thisInputField.text.ToString() == "")
+                if (thisInputField.text == "")
                 {
                     value[11] = 0;
                 }
                 else
                 {
-                    value[11] = int.Parse(thisInputField.text.ToString());
+                    value[11] = int.Parse(thisInputField.text);
                 }
             }
         }
@@ -236,49 +236,49 @@ public class DataStorer : MonoBehaviour
         {
             if (GameManager.Instance.SeriesActive[1])
             {
-                if (thisInputField.text.ToString() == "")
+                if (thisInputField.text == "")
                 {
                     value[12] = 0;
                 }
                 else
                 {
-                    value[12] = int.Parse(thisInputField.text.ToString());
+                    value[12] = int.Parse(thisInputField.text);
                 }
             }
 
             if (GameManager.Instance.SeriesActive[3])
             {
-                if (thisInputField.text.ToString() == "")
+                if (thisInputField.text == "")
                 {
                     value[13] = 0;
                 }
                 else
                 {
-                    value[13] = int.Parse(thisInputField.text.ToString());
+                    value[13] = int.Parse(thisInputField.text);
                 }
             }
 
             if (GameManager.Instance.SeriesActive[5])
             {
-                if (thisInputField.text.ToString() == "")
+                if (thisInputField.text == "")
                 {
                     value[14] = 0;
                 }
                 else
                 {
-                    value[14] = int.Parse(thisInputField.text.ToString());
+                    value[14] = int.Parse(thisInputField.text);
                 }
             }
 
             if (GameManager.Instance.SeriesActive[6])
             {
-                if (thisInputField.text.ToString() == "")
+                if (thisInputField.text == "")
                 {
                     value[15] = 0;
                 }
                 else
                 {
-                    value[15] = int.Parse(thisInputField.text.ToString());
+                    value[15] = int.Parse(thisInputField.text);
                 }
             }
         }
@@ -286,49 +286,49 @@ public class DataStorer : MonoBehaviour
         {
             if (GameManager.Instance.SeriesActive[1])
             {
-                if (thisInputField.text.ToString() == "")
+                if (thisInputField.text == "")
                 {
                     value[16] = 0;
                 }
                 else
                 {
-                    value[16] = int.Parse(thisInputField.text.ToString());
+                    value[16] = int.Parse(thisInputField.text);
                 }
             }
 
             if (GameManager.Instance.SeriesActive[3])
             {
-                if (thisInputField.text.ToString() == "")
+                if (thisInputField.text == "")
                 {
                     value[17] = 0;
                 }
                 else
                 {
-                    value[17] = int.Parse(thisInputField.text.ToString());
+                    value[17] = int.Parse(thisInputField.text);
                 }
             }
 
             if (GameManager.Instance.SeriesActive[5])
             {
-                if (thisInputField.text.ToString() == "")
+                if (thisInputField.text == "")
                 {
                     value[18] = 0;
                 }
                 else
                 {
-                    value[18] = int.Parse(thisInputField.text.ToString());
+                    value[18] = int.Parse(thisInputField.text);
                 }
             }
 
             if (GameManager.Instance.SeriesActive[6])
             {
-                if (thisInputField.text.ToString() == "")
+                if (thisInputField.text == "")
                 {
                     value[19] = 0;
                 }
                 else
                 {
-                    value[19] = int.Parse(thisInputField.text.ToString());
+                    value[19] = int.Parse(thisInputField.text);
                 }
             }
         }
@@ -336,49 +336,49 @@ public class DataStorer : MonoBehaviour
         {
             if (GameManager.Instance.SeriesActive[1])
             {
-                if (thisInputField.text.ToString() == "")
+                if (thisInputField.text == "")
                 {
                     value[20] = 0;
                 }
                 else
                 {
-                    value[20] = int.Parse(thisInputField.text.ToString());
+                    value[20] = int.Parse(thisInputField.text);
                 }
             }
 
             if (GameManager.Instance.SeriesActive[3])
             {
-                if (thisInputField.text.ToString() == "")
+                if (thisInputField.text == "")
                 {
                     value[21] = 0;
                 }
                 else
                 {
-                    value[21] = int.Parse(thisInputField.text.ToString());
+                    value[21] = int.Parse(thisInputField.text);
                 }
             }
 
             if (GameManager.Instance.SeriesActive[5])
             {
-                if (thisInputField.text.ToString() == "")
+                if (thisInputField.text == "")
                 {
                     value[22] = 0;
                 }
                 else
                 {
-                    value[22] = int.Parse(thisInputField.text.ToString());
+                    value[22] = int.Parse(thisInputField.text);
                 }
             }
 
             if (GameManager.Instance.SeriesActive[6])
             {
-                if (thisInputField.text.ToString() == "")
+                if (thisInputField.text == "")
                 {
                     value[23] = 0;
                 }
                 else
                 {
-                    value[23] = int.Parse(thisInputField.text.ToString());
+                    value[23] = int.Parse(thisInputField.text);
                 }
             }
         }
@@ -386,49 +386,49 @@ public class DataStorer : MonoBehaviour
         {
             if (GameManager.Instance.SeriesActive[1])
             {
-                if (thisInputField.text.ToString() == "")
+                if (thisInputField.text == "")
                 {
                     value[24] = 0;
                 }
                 else
                 {
-                    value[24] = int.Parse(thisInputField.text.ToString());
+                    value[24] = int.Parse(thisInputField.text);
                 }
             }
 
             if (GameManager.Instance.SeriesActive[3])
             {
-                if (thisInputField.text.ToString() == "")
+                if (thisInputField.text == "")
                 {
                     value[25] = 0;
                 }
                 else
                 {
-                    value[25] = int.Parse(thisInputField.text.ToString());
+                    value[25] = int.Parse(thisInputField.text);
                 }
             }
 
             if (GameManager.Instance.SeriesActive[5])
             {
-                if (thisInputField.text.ToString() == "")
+                if (thisInputField.text == "")
                 {
                     value[26] = 0;
                 }
                 else
                 {
-                    value[26] = int.Parse(thisInputField.text.ToString());
+                    value[26] = int.Parse(thisInputField.text);
                 }
             }
 
             if (GameManager.Instance.SeriesActive[6])
             {
-                if (thisInputField.text.ToString() == "")
+                if (thisInputField.text == "")
                 {
                     value[27] = 0;
                 }
                 else
                 {
-                    value[27] = int.Parse(thisInputField.text.ToString());
+                    value[27] = int.Parse(thisInputField.text);
                 }
             }
         }
@@ -436,49 +436,49 @@ public class DataStorer : MonoBehaviour
         {
             if (GameManager.Instance.SeriesActive[1])
             {
-                if (thisInputField.text.ToString() == "")
+                if (thisInputField.text == "")
                 {
                     value[28] = 0;
                 }
                 else
                 {
-                    value[28] = int.Parse(thisInputField.text.ToString());
+                    value[28] = int.Parse(thisInputField.text);
                 }
             }
 
             if (GameManager.Instance.SeriesActive[3])
             {
-                if (thisInputField.text.ToString() == "")
+                if (thisInputField.text == "")
                 {
                     value[29] = 0;
                 }
                 else
                 {
-                    value[29] = int.Parse(thisInputField.text.ToString());
+                    value[29] = int.Parse(thisInputField.text);
                 }
             }
 
             if (GameManager.Instance.SeriesActive[5])
             {
-                if (thisInputField.text.ToString() == "")
+                if (thisInputField.text == "")
                 {
                     value[30] = 0;
                 }
                 else
                 {
-                    value[30] = int.Parse(thisInputField.text.ToString());
+                    value[30] = int.Parse(thisInputField.text);
                 }
             }
 
             if (GameManager.Instance.SeriesActive[6])
             {
-                if (thisInputField.text.ToString() == "")
+                if (thisInputField.text == "")
                 {
                     value[31] = 0;
                 }
                 else
                 {
-                    value[31] = int.Parse(thisInputField.text.ToString());
+                    value[31] = int.Parse(thisInputField.text);
                 }
             }
         }
@@ -486,49 +486,49 @@ public class DataStorer : MonoBehaviour
         {
             if (GameManager.Instance.SeriesActive[1])
             {
-                if (thisInputField.text.ToString() == "")
+                if (thisInputField.text == "")
                 {
                     value[32] = 0;
                 }
                 else
                 {
-                    value[32] = int.Parse(thisInputField.text.ToString());
+                    value[32] = int.Parse(thisInputField.text);
                 }
             }
 
             if (GameManager.Instance.SeriesActive[3])
             {
-                if (thisInputField.text.ToString() == "")
+                if (thisInputField.text == "")
                 {
                     value[33] = 0;
                 }
                 else
                 {
-                    value[33] = int.Parse(thisInputField.text.ToString());
+                    value[33] = int.Parse(thisInputField.text);
                 }
             }
 
             if (GameManager.Instance.SeriesActive[5])
             {
-                if (thisInputField.text.ToString() == "")
+                if (thisInputField.text == "")
                 {
                     value[34] = 0;
                 }
                 else
                 {
-                    value[34] = int.Parse(thisInputField.text.ToString());
+                    value[34] = int.Parse(thisInputField.text);
                 }
             }
 
             if (GameManager.Instance.SeriesActive[6])
             {
-                if (thisInputField.text.ToString() == "")
+                if (thisInputField.text == "")
                 {
                     value[35] = 0;
                 }
                 else
                 {
-                    value[35] = int.Parse(thisInputField.text.ToString());
+                    value[35] = int.Parse(thisInputField.text);
                 }
             }
         }
@@ -537,49 +537,49 @@ public class DataStorer : MonoBehaviour
         {
             if (GameManager.Instance.SeriesActive[1])
             {
-                if (thisInputField.text.ToString() == "")
+                if (thisInputField.text == "")
                 {
                     value[36] = 0;
                 }
                 else
                 {
-                    value[36] = int.Parse(thisInputField.text.ToString());
+                    value[36] = int.Parse(thisInputField.text);
                 }
             }
 
             if (GameManager.Instance.SeriesActive[3])
             {
-                if (thisInputField.text.ToString() == "")
+                if (thisInputField.text == "")
                 {
                     value[37] = 0;
                 }
                 else
                 {
-                    value[37] = int.Parse(thisInputField.text.ToString());
+                    value[37] = int.Parse(thisInputField.text);
                 }
             }
 
             if (GameManager.Instance.SeriesActive[5])
             {
-                if (thisInputField.text.ToString() == "")
+                if (thisInputField.text == "")
                 {
                     value[38] = 0;
                 }
                 else
                 {
-                    value[38] = int.Parse(thisInputField.text.ToString());
+                    value[38] = int.Parse(thisInputField.text);
                 }
             }
 
             if (GameManager.Instance.SeriesActive[6])
             {
-                if (thisInputField.text.ToString() == "")
+                if (thisInputField.text == "")
                 {
                     value[39] = 0;
                 }
                 else
                 {
-                    value[39] = int.Parse(thisInputField.text.ToString());
+                    value[39] = int.Parse(thisInputField.text);
                 }
             }
         }

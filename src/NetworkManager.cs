@@ -487,9 +487,9 @@ public class NetworkManager : MonoBehaviour
        
         // int.Parse throws on empty or non-numeric field text, which stops this coroutine before
         // any request is sent.
-        int EndYearData = int.Parse(EndYear.text.ToString());
-        int EndMonthData = int.Parse(EndMonth.text.ToString());
-        int EndDateData = int.Parse(EndDate.text.ToString());
+        int EndYearData = int.Parse(EndYear.text);
+        int EndMonthData = int.Parse(EndMonth.text);
+        int EndDateData = int.Parse(EndDate.text);
 
         DateTime endd = DateTime.ParseExact(EndDateData + "-" + EndMonthData + "-" + EndYearData, DayFirst, CultureInfo.InvariantCulture);
         int enddd = int.Parse(endd.AddDays(1).ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[0]);
@@ -500,9 +500,9 @@ public class NetworkManager : MonoBehaviour
 
 
 
-        int StartDateData = int.Parse(StartDate.text.ToString());
-        int StartMonthData = int.Parse(StartMonth.text.ToString());
-        int StartYearData = int.Parse(StartYear.text.ToString());
+        int StartDateData = int.Parse(StartDate.text);
+        int StartMonthData = int.Parse(StartMonth.text);
+        int StartYearData = int.Parse(StartYear.text);
 
         Debug.Log(TestSocketIO.myIp + "/api/retailers/betHistoryReports?dateStart=" + StartYearData + "-" + StartMonthData + "-" + StartDateData + "&dateEnd=" + endyy + "-" + endmm + "-" + enddd);
         using (UnityWebRequest www = UnityWebRequest.Get(TestSocketIO.myIp + "/api/retailers/betHistoryReports?dateStart=" + StartYearData + "-" + StartMonthData + "-" + StartDateData + "&dateEnd=" + endyy + "-" + endmm + "-" + enddd))
