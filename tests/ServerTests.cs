@@ -3,13 +3,13 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The jobs that talk to the retailer server, against its stand-in.</summary>
-public class ServerJobTests : SceneTest
+/// <summary>What the program does with the retailer server, against its stand-in.</summary>
+public class ServerTests : SceneTest
 {
     readonly Server server = new Server();
     static readonly DateTime today = DateTime.Today;
 
-    public ServerJobTests()
+    public ServerTests()
     {
         TestSocketIO.myIp = server.Url;
         Scene.Build();

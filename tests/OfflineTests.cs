@@ -4,10 +4,10 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The jobs that need no server.</summary>
-public class SceneJobTests : SceneTest
+/// <summary>What the program does without a server.</summary>
+public class OfflineTests : SceneTest
 {
-    public SceneJobTests()
+    public OfflineTests()
     {
         Scene.Build();
     }
