@@ -363,7 +363,6 @@ public class NetworkManager : MonoBehaviour
             {
                 JSONObject json = new JSONObject(www.downloadHandler.text);
                 Debug.Log(json);
-                var data = json.GetField("data");
             }
             else
             {
