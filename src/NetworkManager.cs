@@ -68,7 +68,7 @@ public class NetworkManager : MonoBehaviour
     public Text ErrorChangePasswords;
 
     string ComplaintText;
-    // Dates are read and written in this order whatever the machine's culture.
+    // Typed and rebuilt dates are parsed in this order whatever the machine's culture.
     const string DayFirst = "d-M-yyyy";
     public InputField Description;
     public Text ComplaintError;
@@ -203,11 +203,9 @@ public class NetworkManager : MonoBehaviour
         Debug.Log(startd.ToString());
 
 
-        // The date parts come from splitting the DayFirst text on '-', for example
-        // "5-3-2024" giving day 5, month 3, year 2024.
-        int ddd = int.Parse(startd.AddDays(1).ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[0]);
-        int mmm = int.Parse(startd.AddDays(1).ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[1]);
-        int yyy = int.Parse(startd.AddDays(1).ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[2]);
+        int ddd = startd.AddDays(1).Day;
+        int mmm = startd.AddDays(1).Month;
+        int yyy = startd.AddDays(1).Year;
         // The days7 request is keyed by the day after the chosen date. For a chosen date of
         // 31-12-2023 it asks for 2024-1-1.
         Debug.Log(TestSocketIO.myIp + "/api/retailers/days7/" + yyy + "-" + mmm + "-" + ddd);
@@ -252,10 +250,10 @@ public class NetworkManager : MonoBehaviour
 
     IEnumerator OnPressResult()
     { LoadingResult.SetActive(true);
-        // Pre-fills the date fields with today's date, using the same day-first split as below.
-        ResultMonth.text = int.Parse(System.DateTime.Now.ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[1]).ToString();
-        ResultDate.text = int.Parse(System.DateTime.Now.ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[0]).ToString();
-        ResultYear.text = int.Parse(System.DateTime.Now.ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[2]).ToString();
+        // Pre-fills the date fields with today's date.
+        ResultMonth.text = System.DateTime.Now.Month.ToString();
+        ResultDate.text = System.DateTime.Now.Day.ToString();
+        ResultYear.text = System.DateTime.Now.Year.ToString();
         ResultText.text = "";
         ErrorField.text = "";
         ResultText.text = "";
@@ -267,9 +265,9 @@ public class NetworkManager : MonoBehaviour
 
        // Each part calls DateTime.Now separately. Near midnight the three parts can come from
        // different days.
-       int ddd= int.Parse(System.DateTime.Now.AddDays(1).ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[0]);
-        int mmm = int.Parse(System.DateTime.Now.AddDays(1).ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[1]);
-        int yyy = int.Parse(System.DateTime.Now.AddDays(1).ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[2]);
+       int ddd= System.DateTime.Now.AddDays(1).Day;
+        int mmm = System.DateTime.Now.AddDays(1).Month;
+        int yyy = System.DateTime.Now.AddDays(1).Year;
         Debug.Log(TestSocketIO.myIp + "/api/retailers/days7/" + yyy + "-" + mmm + "-" + ddd );
         using (UnityWebRequest www = UnityWebRequest.Get(TestSocketIO.myIp + "/api/retailers/days7/"+yyy+"-"+mmm+"-"+ddd))
         {
@@ -419,16 +417,16 @@ public class NetworkManager : MonoBehaviour
     }
     IEnumerator OnPressAccount()
     {
-        int startdate = int.Parse(System.DateTime.Now.ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[0]);
-        int startmonth = int.Parse(System.DateTime.Now.ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[1]);
-        int startyear = int.Parse(System.DateTime.Now.ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[2]);
+        int startdate = System.DateTime.Now.Day;
+        int startmonth = System.DateTime.Now.Month;
+        int startyear = System.DateTime.Now.Year;
 
         // Today is rebuilt from its parts so that AddDays(1) gives tomorrow as the exclusive end
         // of the range. Today 28-02-2023 yields dateEnd 2023-3-1.
         DateTime startd = DateTime.ParseExact(startdate + "-" + startmonth + "-" + startyear, DayFirst, CultureInfo.InvariantCulture);
-        int dd = int.Parse(startd.AddDays(1).ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[0]);
-        int mm = int.Parse(startd.AddDays(1).ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[1]);
-        int yy = int.Parse(startd.AddDays(1).ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[2]);
+        int dd = startd.AddDays(1).Day;
+        int mm = startd.AddDays(1).Month;
+        int yy = startd.AddDays(1).Year;
         Debug.Log(TestSocketIO.myIp + "/api/retailers/betHistoryReports?dateStart=" + startyear + "-" + startmonth + "-" + startdate + "&dateEnd=" + yy + "-" + mm + "-" + dd);
         using (UnityWebRequest www = UnityWebRequest.Get(TestSocketIO.myIp + "/api/retailers/betHistoryReports?dateStart=" + startyear + "-" + startmonth + "-" + startdate + "&dateEnd=" + yy + "-" + mm + "-" + dd))
         {
@@ -491,9 +489,9 @@ public class NetworkManager : MonoBehaviour
         int EndDateData = int.Parse(EndDate.text);
 
         DateTime endd = DateTime.ParseExact(EndDateData + "-" + EndMonthData + "-" + EndYearData, DayFirst, CultureInfo.InvariantCulture);
-        int enddd = int.Parse(endd.AddDays(1).ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[0]);
-        int endmm = int.Parse(endd.AddDays(1).ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[1]);
-        int endyy = int.Parse(endd.AddDays(1).ToString(DayFirst, CultureInfo.InvariantCulture).Split('-')[2]);
+        int enddd = endd.AddDays(1).Day;
+        int endmm = endd.AddDays(1).Month;
+        int endyy = endd.AddDays(1).Year;
 
 
 
